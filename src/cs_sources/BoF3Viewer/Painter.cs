@@ -28,9 +28,9 @@ namespace BoF3Viewer.Data
         Animation animation = character[animNum];
         int animationHeight = animation.Height;
 
-        BitmapData data = img.LockBits(new Rectangle(0, yOffset, imgWidth, animationHeight), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+        BitmapData data = img.LockBits(new Rectangle(0, 0, imgWidth, imgHeight), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 
-        int* ptrFirstPixel = (int*)data.Scan0.ToPointer();
+        int* ptrFirstPixel = (int*)data.Scan0.ToPointer() + yOffset * imgWidth;
 
         DrawAnimation(ptrFirstPixel, imgWidth, animation, graphics, palette, mapEntry, paddingX, equalWidths, drawBorders, drawUnused, drawColor0);
 
