@@ -81,11 +81,9 @@ namespace BoF3Viewer
             paletteNumericUpDown.Maximum = palette.PaletteCount;
             break;
           case EMI.FileEntry.FileType.GRAPHICS4:
-            graphics = new Graphics(reader, Graphics.GraphicsFormat.IM4, entry.FirstBytes[1]);
-            blockNumericUpDown.Maximum = graphics.BlockCount;
-            break;
           case EMI.FileEntry.FileType.GRAPHICS8:
-            graphics = new Graphics(reader, Graphics.GraphicsFormat.IM8, entry.FirstBytes[1]);
+            Graphics.GraphicsFormat format = entry.Type == EMI.FileEntry.FileType.GRAPHICS8 ? Graphics.GraphicsFormat.IM8 : Graphics.GraphicsFormat.IM4;
+            graphics = new Graphics(reader, format, entry.FirstBytes[1]);
             blockNumericUpDown.Maximum = graphics.BlockCount;
             break;
         }
