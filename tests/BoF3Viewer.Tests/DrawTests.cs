@@ -134,14 +134,17 @@ namespace BoF3Viewer.Tests
     [Fact]
     public void GraphicsReadTilesRowsAndNibbles()
     {
-      byte[] data = new byte[2 * 64 * 256];
+      byte[] data = new byte[4 * 64 * 256];
       data[0] = 0x21;
       data[64] = 0x04;
       data[2048] = 0x05;
+      data[4096] = 0x03;
 
-      Graphics graphics = new Graphics(TestFiles.Reader(data), Graphics.GraphicsFormat.IM4, 2);
+      Graphics graphics = new Graphics(TestFiles.Reader(data), Graphics.GraphicsFormat.IM4, 4);
       Assert.Equal(new byte[] { 1, 2, 4, 5 }, new[] { graphics[0, 0, 0], graphics[1, 0, 0], graphics[0, 1, 0], graphics[128, 0, 0] });
-      var error = Assert.Throws<IndexOutOfRangeException>(() => graphics[0, 0, 1]);
+      // rows from 256 on wrap to the next 256 pixels
+      Assert.Equal(3, graphics[0, 256, 0]);
+      var error = Assert.Throws<IndexOutOfRangeException>(() => graphics[0, 0, 2]);
       Assert.Equal("Combination of block number and x position out of bounds.", error.Message);
 
       graphics.Format = Graphics.GraphicsFormat.IM8;

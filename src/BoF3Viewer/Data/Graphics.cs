@@ -43,7 +43,7 @@ namespace BoF3Viewer.Data
         {
             get
             {
-                while (y > 256)
+                while (y >= 256)
                 {
                     y -= 256;
                     x += 256;
