@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -71,6 +73,33 @@ namespace BoF3Viewer.Tests
       {
         Assert.Equal(Color.Red.ToArgb(), first.GetPixel(1, 1).ToArgb());
       }
+    }
+
+    [Fact]
+    public void WriterCopiesEveryImageDataChunkOfALargeFrame()
+    {
+      Random random = new Random(1);
+      Bitmap frame = new Bitmap(128, 128);
+      for (int y = 0; y < frame.Height; y++)
+      {
+        for (int x = 0; x < frame.Width; x++)
+        {
+          frame.SetPixel(x, y, Color.FromArgb(random.Next()));
+        }
+      }
+      MemoryStream png = new MemoryStream();
+      frame.Save(png, ImageFormat.Png);
+      byte[] data = TestFiles.Chunks(png.ToArray()).Where(chunk => chunk.Item1 == "IDAT").SelectMany(chunk => chunk.Item2).ToArray();
+
+      MemoryStream stream = new MemoryStream();
+      APngWriter writer = new APngWriter(stream, 2, 0);
+      writer.WriteFrame(frame, 100);
+      writer.WriteFrame(frame, 100);
+      writer.Close();
+
+      var chunks = TestFiles.Chunks(stream.ToArray());
+      Assert.Equal(data, chunks.Where(chunk => chunk.Item1 == "IDAT").SelectMany(chunk => chunk.Item2));
+      Assert.Equal(data, chunks.Where(chunk => chunk.Item1 == "fdAT").SelectMany(chunk => chunk.Item2.Skip(4)));
     }
 
     [Fact]

@@ -228,7 +228,13 @@ namespace BoF3Viewer.IO
 
         fixed (byte* bufStart = &buf[8])
         {
-          CopyChunk(bufStart, "IDAT");
+          for (byte* chunk = bufStart; ReadPNGString(chunk + 4, 4) != "IEND"; chunk += ReadPNGu32(chunk) + 12)
+          {
+            if (ReadPNGString(chunk + 4, 4) == "IDAT")
+            {
+              CopyChunk(chunk, "IDAT");
+            }
+          }
         }
       }
       else
@@ -236,7 +242,13 @@ namespace BoF3Viewer.IO
         WritefcTLChunk(frame.Width, frame.Height, 0, 0, (ushort)(delay & 0xffff), APNG_DISPOSE_OP.APNG_DISPOSE_OP_BACKGROUND, APNG_BLEND_OP.APNG_BLEND_OP_SOURCE);
         fixed (byte* bufStart = &buf[8])
         {
-          WritefdATChunk(bufStart);
+          for (byte* chunk = bufStart; ReadPNGString(chunk + 4, 4) != "IEND"; chunk += ReadPNGu32(chunk) + 12)
+          {
+            if (ReadPNGString(chunk + 4, 4) == "IDAT")
+            {
+              WritefdATChunk(chunk);
+            }
+          }
         }
       }
       framesWritten++;
