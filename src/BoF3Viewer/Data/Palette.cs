@@ -64,11 +64,11 @@ namespace BoF3Viewer.Data
         private int bgr2argb(ushort bgr)
         {
             int A = 0xFF;
-            int b = (bgr >> 0 ) & 0x1F;
+            int r = (bgr >> 0 ) & 0x1F;
             int g = (bgr >> 5 ) & 0x1F;
-            int r = (bgr >> 10) & 0x1F;
+            int b = (bgr >> 10) & 0x1F;
 
-            return ((A << 24) | (b << 3 + 16) | (g << 3 + 8) | (r << 3));
+            return ((A << 24) | (r << 3 + 16) | (g << 3 + 8) | (b << 3));
         }
     }
 }
