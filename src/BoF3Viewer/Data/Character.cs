@@ -167,10 +167,10 @@ namespace BoF3Viewer.Data
         public Animation(BinaryReader reader)
         {
             reader.ReadByte(); // Unknown "two" byte - always seems to be two.
-            int animCount = reader.ReadByte();
-            indices = new int[animCount];
-            durations = new int[animCount];
-            for (int i = 0; i < animCount; i++)
+            int pairCount = reader.ReadByte();
+            indices = new int[pairCount];
+            durations = new int[pairCount];
+            for (int i = 0; i < pairCount; i++)
             {
                 durations[i] = reader.ReadByte();
                 indices[i] = reader.ReadByte();

@@ -118,16 +118,16 @@ namespace BoF3Viewer.Data
       BinaryReader reader = new BinaryReader(File.OpenRead(filename));
       int numEntries = reader.ReadInt32();
 
-      int lvl2 = reader.ReadInt32();
-      if (lvl2 != 1)
+      int one = reader.ReadInt32();
+      if (one != 1)
       {
-        throw new InvalidDataException("Second u32 is not 1 but 0x" + lvl2.ToString("X"));
+        throw new InvalidDataException("Second u32 is not 1 but 0x" + one.ToString("X"));
       }
 
-      string level3 = new string(reader.ReadChars(8));
-      if (level3 != "MATH_TBL")
+      string tableHeader = new string(reader.ReadChars(8));
+      if (tableHeader != "MATH_TBL")
       {
-        throw new InvalidDataException("Table Header is not 'MATH_TBL' but '" + level3 + "'");
+        throw new InvalidDataException("Table Header is not 'MATH_TBL' but '" + tableHeader + "'");
       }
 
       entries = new FileEntry[numEntries];

@@ -84,9 +84,9 @@ namespace BoF3Viewer.Data
         public Graphics(BinaryReader reader, GraphicsFormat format)
         {
             Format = format;
-            int bye1 = reader.ReadByte();
+            int flag = reader.ReadByte();
             numTilesX = reader.ReadByte();
-            if (bye1 != 0)
+            if (flag != 0)
             {
                 throw new InvalidDataException("Unsupported graphcs file: flag byte != 0");
             }
