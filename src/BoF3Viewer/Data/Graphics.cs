@@ -49,8 +49,8 @@ namespace BoF3Viewer.Data
                     x += 256;
                 }
 
-                int tileRow = y / 32;
-                int curTileRow = y % 32;
+                int tileRow = y / TileHeight;
+                int curTileRow = y % TileHeight;
                 int tileCol = (x + block * 256) / TileWidth;
                 int curTileCol = x % TileWidth;
 
@@ -60,7 +60,7 @@ namespace BoF3Viewer.Data
                 }
 
                 int tileIdx = tileCol + tileRow * numTilesX;
-                int tileStart = tileIdx * 64 * 32; // 64 bytes = 128 pix, 32 rows
+                int tileStart = tileIdx * 64 * TileHeight; // 64 bytes = 128 pix, 32 rows
                 int tileRowStart = tileStart + curTileRow * 64;
                 if (Format == GraphicsFormat.IM8)
                 {
