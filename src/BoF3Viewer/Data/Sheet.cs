@@ -38,7 +38,7 @@ namespace BoF3Viewer.Data
         offsets[i] = reader.ReadUInt32();
       }
 
-      for (uint i = 0; i < numCharacters; i++)
+      for (int i = 0; i < numCharacters; i++)
       {
         reader.BaseStream.Position = sheetStart + offsets[i];
         charas[i] = new Character(reader);

@@ -135,7 +135,7 @@ namespace BoF3Viewer.IO
         this.WritePNGu32(bufStart + 16, (uint)height);
         this.WritePNGu32(bufStart + 20, (uint)xOffset);
         this.WritePNGu32(bufStart + 24, (uint)yOffset);
-        this.WritePNGu16(bufStart + 28, (ushort)delay);
+        this.WritePNGu16(bufStart + 28, delay);
         this.WritePNGu16(bufStart + 30, 1000);
         *(bufStart + 32) = (byte)dispose_op;
         *(bufStart + 33) = (byte)blend_op;
@@ -173,7 +173,7 @@ namespace BoF3Viewer.IO
 
       uint IDATlength = this.ReadPNGu32(cur_pos);
 
-      byte[] buf = new byte[(12) + IDATlength + 4];
+      byte[] buf = new byte[12 + IDATlength + 4];
       fixed (byte* bufStart = &buf[0])
       {
         this.WritePNGu32(bufStart, 4 + IDATlength);
